@@ -475,16 +475,16 @@ namespace H0401YA
         [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
         private void subXml_画面定義_Read()
         {
-            StreamReader srFileStream;
+            StreamReader srFileStream = null;
             XmlSerializer srXML;
             string strFileName = "";
             strFileName = modH0401YA.gstrAPL_PATH + C_FILE_MyXML;
             srXML = new XmlSerializer(typeof(XmlData));
-            //Fileを開く
-            srFileStream = new StreamReader(strFileName, Encoding.Default);
             //ｵﾌﾞｼﾞｪｸﾄに変換（XMLファイルからXMLDataオブジェクトに変換）
             try
             {
+                //Fileを開く
+                srFileStream = new StreamReader(strFileName, Encoding.Default);
                 mXml画面定義 = (XmlData)srXML.Deserialize(srFileStream);
                 srFileStream.Close();
                 subXml_to_項目Data();
@@ -492,7 +492,7 @@ namespace H0401YA
             }
             catch (Exception)
             {
-                srFileStream.Close();
+                srFileStream?.Close();
                 string strMSG = "";
                 strMSG = "運用設定情報の取得エラー" + "\r\n" + "プログラムを終了します";
                 MessageBox.Show(strMSG, "確認", MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Reflection;
 using Oracle.ManagedDataAccess.Client;
 
 namespace clsSYOHN
@@ -42,23 +43,19 @@ namespace clsSYOHN
 			{
 				return false;
 			}
-			DataRow dtr = dtb.Rows[0];
-			mudtSYOHN[0].mstrNM = dtr["NM"].ToString();
-			mudtSYOHN[0].mintBUMON = Convert.ToInt32(dtr["BUMON"]);
-			mudtSYOHN[0].mintSIRTAX = Convert.ToInt32(dtr["SIRTAX"]);
-			mudtSYOHN[0].mdecDKIN = Convert.ToDecimal(dtr["DKIN"]);
-			mudtSYOHN[0].mdecUKIN = Convert.ToDecimal(dtr["UKIN"]);
-			mudtSYOHN[0].mdecDKINS = Convert.ToDecimal(dtr["DKINS"]);
-			mudtSYOHN[0].mdecUKINS = Convert.ToDecimal(dtr["UKINS"]);
-			mudtSYOHN[0].mintSETKUB = Convert.ToInt32(dtr["SETKUB"]);
-			mudtSYOHN[0].mintSIIRE = Convert.ToInt32(dtr["SIIRE"]);
-			mudtSYOHN[0].mstrHINBAN = dtr["HINBAN"].ToString();
-			mudtSYOHN[0].mintCOLONO = Convert.ToInt32(dtr["COLONO"]);
-			mudtSYOHN[0].mintSIZENO = Convert.ToInt32(dtr["SIZENO"]);
-			mudtSYOHN[0].mintKISETU = Convert.ToInt32(dtr["KISETU"]);
-			mudtSYOHN[0].mstrCOLOR = dtr["COLOR"].ToString();
-			mudtSYOHN[0].mstrSSIZE = dtr["SSIZE"].ToString();
-			mudtSYOHN[0].mdecZKOSU = Convert.ToDecimal(dtr["ZKOSU"]);
+			//列名で終わる項目（mintBUMON , mdecDKIN …）へ移す
+			object objData = mudtSYOHN[0];
+			foreach (DataColumn dtc in dtb.Columns)
+			{
+				foreach (FieldInfo fld in typeof(Data).GetFields())
+				{
+					if (fld.Name.Substring(4) == dtc.ColumnName)
+					{
+						fld.SetValue(objData, Convert.ChangeType(dtb.Rows[0][dtc], fld.FieldType));
+					}
+				}
+			}
+			mudtSYOHN[0] = (Data)objData;
 			return true;
 		}
 		//************************************************************************************

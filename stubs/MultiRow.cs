@@ -171,6 +171,16 @@ namespace GrapeCity.Win.MultiRow
 				if (objProperty != null) { objProperty.SetValue(this, null); }
 			}
 		}
+		// 編集中のセルに値を入れた時は編集コントロールにも映す
+		protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+		{
+			base.OnCellValueChanged(e);
+			NumberEdit objEdit = EditingControl as NumberEdit;
+			if (objEdit != null && e.RowIndex == CurrentCellAddress.Y && e.ColumnIndex == CurrentCellAddress.X)
+			{
+				objEdit.Value = Convert.ToDecimal(Rows[e.RowIndex].Cells[e.ColumnIndex].Value ?? 0m);
+			}
+		}
 		protected override void OnCellEnter(DataGridViewCellEventArgs e)
 		{
 			base.OnCellEnter(e);

@@ -99,6 +99,7 @@ public class H0401YATests : IDisposable
 	void subCell(int intRow, string strName, decimal decValue)
 	{
 		((DataGridView)frm.mrsMeisai).CurrentCell = frm.mrsMeisai.Rows[intRow].Cells[strName];
+		frm.mrsMeisai.BeginEdit(true);
 		Pump();
 		((NumericUpDown)frm.mrsMeisai.EditingControl).Value = decValue;
 		GrapeCity.Win.MultiRow.SelectionActions.MoveToNextCell.Execute(frm.mrsMeisai);
@@ -222,5 +223,132 @@ public class H0401YATests : IDisposable
 		subOpen("1");
 		subNewSlip(4900000000016, 4900000000030, 4900000000054, 4900000000023, 4900000000047);
 		Assert.Equal(new[] { 2000m, 880m, 1000m, 5000m, 1080m }, modH0401YA.gudtIniValue.Skip(1).Take(5).Select(u => u.decUKINN));
+	}
+
+	string[] Idotz(string strWhere)
+	{
+		return Rows("SELECT DENP, GYO, JAN, KOSU, UKEI, DENPR, DELDATE > 0 FROM IDOTZ WHERE " + strWhere + " ORDER BY DENP, GYO, SEQ").Select(r => string.Join("|", r)).ToArray();
+	}
+
+	void subRegister(params long[] lngJAN)
+	{
+		subNewSlip(lngJAN);
+		frm.chkPrint.Checked = false;
+		Call("subFkey", 12);
+	}
+
+	[Fact]
+	public void 登録_明細を書き_空や誤りは断る()
+	{
+		subOpen("1");
+		subNewSlip();
+		Call("subFkey", 12);
+		Assert.Equal("登録する明細がありません。", mlstMsg.Last());
+		subCell(0, "JAN", 4900000000092);
+		Call("subFkey", 12);
+		Assert.Equal("明細に誤りがあります。", mlstMsg.Last());
+		Call("subFkey", 3);
+		subNewSlip(4900000000016, 4900000000030);
+		subCell(0, "KOSU", 2);
+		frm.chkPrint.Checked = false;
+		frm.txtBiko.Text = "至急";
+		Call("subFkey", 12);
+		Assert.Equal("1", frm.txtDenp.Text);
+		Assert.Equal(new[] { "1|1|4900000000016|2|4000|1|0", "1|2|4900000000030|1|800|1|0" }, Idotz("1 = 1"));
+		Assert.Equal("1|1|20261213|1|1|2|1|ホワイト|M|至急|H0401YA".Replace("20261213", DateTime.Today.ToString("yyyyMMdd")),
+			string.Join("|", Rows("SELECT KUBN, TENPO, S_DATE, SEQ, TNMTNO, ATEN, TANTO, COLOR, SSIZE, MEMO, PGMID FROM IDOTZ WHERE GYO = 1")[0]));
+		Assert.Equal(0, frm.mrsMeisai.RowCount);
+		Call("subFkey", 13);
+		Assert.Same(frm.txtTanto, frm.ActiveControl);
+	}
+
+	[Fact]
+	public void 変更_読み直して削除行を除き書き直す()
+	{
+		subOpen("1");
+		subRegister(4900000000016, 4900000000030, 4900000000023);
+		Call("subFkey", 7);
+		frm.txtDenp.Text = "9";
+		Call("sub伝票読込");
+		Assert.Equal("該当する伝票がありません。", mlstMsg.Last());
+		frm.txtDenp.Text = "1";
+		Call("sub伝票読込");
+		Assert.Equal(new object[] { "Tシャツ", "マグカップ", "セーター", null }, Enumerable.Range(0, 4).Select(i => frm.mrsMeisai[i, "NM_JAN"].Value));
+		Assert.Equal(3, modH0401YA.gudtMeisai[3].intGYO);
+		frm.mrsMeisai[1, "chkDelete"].Value = true;
+		subCell(2, "KOSU", 4);
+		Call("subFkey", 12);
+		Assert.Equal(new[] { "1|1|4900000000016|1|2000|1|0", "1|2|4900000000023|4|20000|1|0" }, Idotz("DELDATE = 0"));
+		Assert.Equal(3, Idotz("DELDATE > 0").Length);
+	}
+
+	[Fact]
+	public void 変更_商品の無い行は橙で登録しない()
+	{
+		subOpen("1");
+		subRegister(4900000000016, 4900000000030);
+		Rows("DELETE FROM SYOHN WHERE CD = 4900000000030");
+		Call("subFkey", 7);
+		frm.txtDenp.Text = "1";
+		Call("sub伝票読込");
+		Assert.Equal(System.Drawing.Color.Orange, frm.mrsMeisai.Rows[1].Cells[0].Style.BackColor);
+		Call("subFkey", 12);
+		Assert.Equal("2行目の商品が登録されていません。JANコードを入れ直して下さい。", mlstMsg.Last());
+		subCell(1, "JAN", 4900000000054);
+		Assert.Equal(System.Drawing.Color.GreenYellow, frm.mrsMeisai.Rows[1].Cells[0].Style.BackColor);
+		Call("subFkey", 12);
+		Assert.Equal(new[] { "1|1|4900000000016|1|2000|1|0", "1|2|4900000000054|1|1000|1|0" }, Idotz("DELDATE = 0"));
+	}
+
+	[Fact]
+	public void 削除_確認して伝票の全行を消す()
+	{
+		subOpen("1");
+		subRegister(4900000000016, 4900000000030);
+		Call("subFkey", 8);
+		frm.txtDenp.Text = "1";
+		Call("sub伝票読込");
+		mdlgAnswer = DialogResult.No;
+		Call("subFkey", 12);
+		Assert.Empty(Idotz("DELDATE > 0"));
+		mdlgAnswer = DialogResult.Yes;
+		Call("subFkey", 12);
+		Assert.Equal("この伝票を削除します。よろしいですか？", mlstMsg.Last());
+		Assert.Empty(Idotz("DELDATE = 0"));
+	}
+
+	[Fact]
+	public void 印刷_待ちの伝票を種別ごとに印刷し印刷済にする()
+	{
+		subOpen("1");
+		subRegister(4900000000016, 4900000000030);
+		subRegister(4900000000023);
+		mblnPrint = false;
+		Call("subFkey", 9);
+		string strView = mlstMsg.Last();
+		Assert.Equal(4, strView.Split('―').Length / 4);
+		Assert.Contains("店控", strView);
+		Assert.Contains("入荷店控", strView);
+		Assert.Contains("マグカップ", strView);
+		Assert.Equal(3, Idotz("DENPR = 1").Length);
+		mblnPrint = true;
+		Call("subFkey", 9);
+		Assert.Empty(Idotz("DENPR = 1"));
+		Call("subFkey", 9);
+		Assert.Equal("印刷する伝票はありません。", mlstMsg.Last());
+	}
+
+	[Fact]
+	public void 印刷_実行後の伝票印刷と印刷クリア()
+	{
+		subOpen("1");
+		subNewSlip(4900000000016);
+		frm.chkPrint.Checked = true;
+		mblnPrint = false;
+		Call("subFkey", 12);
+		Assert.Contains("Tシャツ", mlstMsg.Last());
+		Call("subFkey", 15);
+		Assert.Equal("印刷待ちの伝票を印刷済にします。よろしいですか？", mlstMsg.Last());
+		Assert.Empty(Idotz("DENPR = 1"));
 	}
 }
