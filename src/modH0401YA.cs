@@ -52,10 +52,10 @@ namespace H0401YA
 			subInit(AppDomain.CurrentDomain.BaseDirectory);
 			Application.Run(new frmH0401YA());
 		}
-		//************************************************************************************
+		//******************************************************************
 		//機　能：設定（プログラムの横の H0401YA.ini）を読み , データベース・マスタ・画面を用意する
 		//引　数：strPath = プログラムのフォルダ
-		//************************************************************************************
+		//******************************************************************
 		public static void subInit(string strPath)
 		{
 			gstrAPL_PATH = strPath.TrimEnd('/', '\\') + Path.DirectorySeparatorChar;
@@ -87,11 +87,11 @@ namespace H0401YA
 			gFrmSyohn_Get = new FrmMT2_SYOHN_GET.mFrmMT2_SYOHN_GET(cn);
 			frmViewH0401YA = new frmViewH0401YA();
 		}
-		//************************************************************************************
+		//******************************************************************
 		//機　能：サイズ名称を得る
 		//引　数：intWidth = 桁数 , intSize = サイズ番号
 		//戻り値：名称（桁数で切る , 無い場合は 未登録）
-		//************************************************************************************
+		//******************************************************************
 		public static string fncGetSIZE_NM(int intWidth, int intSize)
 		{
 			return Strings.Left(modMyMF_IndexGet.fncGetNM_MyTable(modMyMF_IndexGet.gdtbSIZE, intSize), intWidth);

@@ -122,7 +122,7 @@ namespace GrapeCity.ActiveReports.Viewer.Win
 	public class Viewer : System.Windows.Forms.TextBox
 	{
 		Document.SectionDocument mDocument;
-		public Viewer() { Multiline = true; ReadOnly = true; ScrollBars = System.Windows.Forms.ScrollBars.Both; WordWrap = false; }
+		public Viewer() { Multiline = true; ReadOnly = true; TabStop = false; ScrollBars = System.Windows.Forms.ScrollBars.Both; WordWrap = false; }
 		public Document.SectionDocument Document
 		{
 			get { return mDocument; }

@@ -146,6 +146,10 @@ public class H0401YATests : IDisposable
 		frm.txtOutTenpo.Text = "1";
 		Call("subCheck_Tenpo");
 		Assert.Equal(new[] { 1, 6, 7, 8, 9, 13, 15, 17 }, Enumerable.Range(1, 24).Where(i => frm.CntFP.mcntFPintF_FUNC[i]));
+		// Shift+F5 設定 は画面定義を読み直す
+		File.WriteAllText(Path.Combine(mstrDir, "H0401YA.xml"), File.ReadAllText(Path.Combine(mstrDir, "H0401YA.xml")).Replace("<Xml出荷店舗>出荷店舗", "<Xml出荷店舗>出荷元"));
+		Call("subFkey", 17);
+		Assert.Equal("出荷元", ((Label[])typeof(frmH0401YA).GetField("mlblKey", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm))[3].Text);
 	}
 
 	[Fact]
