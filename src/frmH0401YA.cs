@@ -233,8 +233,13 @@ namespace H0401YA
 			CntFP.cntsubFP_Disp(0);
 			if (!blnOK && txtOutTenpo.Text != "")
 			{
-				CntFP.mcntFPstrMsg = "出荷店舗が登録されていません。";
-				CntFP.cntsubFP_Disp(5);
+				//出荷店舗へ戻してから知らせる
+				BeginInvoke((MethodInvoker)delegate
+				{
+					txtOutTenpo.Focus();
+					CntFP.mcntFPstrMsg = "出荷店舗が登録されていません。";
+					CntFP.cntsubFP_Disp(5);
+				});
 			}
 		}
 		//******************************************************************
