@@ -253,7 +253,7 @@ namespace H0401YA
 			lbl処理区分.BackColor = colMode[(int)enmMode * 2 - 2];
 			lbl処理区分.ForeColor = colMode[(int)enmMode * 2 - 1];
 			subSetFkey(true);
-			subClear_Meisai(1);
+			subClear_Meisai(enmMode == modH0401YA.処理Mode.新規 ? 1 : 0);
 			txtOutTenpo.ReadOnly = true;
 			txtDenp.ReadOnly = false;
 			if (enmMode == modH0401YA.処理Mode.新規)
@@ -341,11 +341,11 @@ namespace H0401YA
 			txtDDate.Text = dtrH["DDATE"].ToString();
 			bool bln変更 = modH0401YA.genmMode == modH0401YA.処理Mode.変更;
 			subClear_Meisai(dtb.Rows.Count + (bln変更 && dtb.Rows.Count < modH0401YA.gintMAX伝票行 ? 1 : 0));
+			clsIDOT.ClsIDOT.Data_M[] udtMeisai = modH0401YA.gudtMeisai;
 			mblnChk_Cancel = true;
 			for (int intR = 0; intR < dtb.Rows.Count; intR++)
 			{
 				System.Data.DataRow dtr = dtb.Rows[intR];
-				clsIDOT.ClsIDOT.Data_M[] udtMeisai = modH0401YA.gudtMeisai;
 				udtMeisai[intR + 1].decKOSU = Conversions.ToDecimal(dtr["KOSU"]);
 				if (fncCell_JAN(intR, Conversions.ToLong(dtr["JAN"])) == "")
 				{
