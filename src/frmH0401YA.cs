@@ -182,11 +182,7 @@ namespace H0401YA
 					subMode((modH0401YA.処理Mode)(intF - 5));
 					break;
 				case 9:
-					if (fncPrint(fncMakePrintSQL(modH0401YA.gintKUBN)))
-					{
-						fncUpdatePrintFlg(modH0401YA.gintKUBN);
-					}
-					subPrintEnd();
+					subPrint(fncMakePrintSQL(modH0401YA.gintKUBN));
 					break;
 				case F検索:
 					if (mrsMeisai.CurrentCell != null && mrsMeisai.EditingControl != null)
@@ -211,6 +207,15 @@ namespace H0401YA
 					subXml_画面定義_Read();
 					break;
 			}
+		}
+		//機　能：印刷し , 印刷した時は印刷済にする
+		private void subPrint(string strSQL)
+		{
+			if (fncPrint(strSQL))
+			{
+				fncUpdatePrintFlg(modH0401YA.gintKUBN);
+			}
+			subPrintEnd();
 		}
 		private void subPrintEnd()
 		{
@@ -438,11 +443,7 @@ namespace H0401YA
 			txtDenp.Text = modH0401YA.gobjIDOTZ.mudtKey.intDENP.ToString();
 			if (modH0401YA.genmMode != modH0401YA.処理Mode.削除 && chkPrint.Checked)
 			{
-				if (fncPrint(fncMakeNowSQL(modH0401YA.gintKUBN)))
-				{
-					fncUpdatePrintFlg(modH0401YA.gintKUBN);
-				}
-				subPrintEnd();
+				subPrint(fncMakeNowSQL(modH0401YA.gintKUBN));
 			}
 			strMsg = "伝票番号 " + txtDenp.Text + " を" + (modH0401YA.genmMode == modH0401YA.処理Mode.削除 ? "削除" : "登録") + "しました。";
 			sub中止();

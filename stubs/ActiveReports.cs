@@ -94,7 +94,6 @@ namespace GrapeCity.ActiveReports.Document
 	public class Printer
 	{
 		public bool Landscape;
-		public string PrinterName = "";
 		public string FileName { get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "printer.txt"); } }
 	}
 

@@ -203,18 +203,16 @@ namespace GrapeCity.Win.MultiRow
 			CellValidating(this, a);
 			e.Cancel = a.Cancel;
 		}
-		protected override bool ProcessDialogKey(Keys keyData)
+		// 登録したキーはその動作へ（編集中は ProcessDialogKey , セル上は ProcessDataGridViewKey に来る）
+		bool fncShortcut(Keys keyData)
 		{
 			Action objAction;
-			if (ShortcutKeyManager.Keys.TryGetValue(keyData, out objAction)) { objAction.Execute(this); return true; }
-			return base.ProcessDialogKey(keyData);
+			if (!ShortcutKeyManager.Keys.TryGetValue(keyData, out objAction)) { return false; }
+			objAction.Execute(this);
+			return true;
 		}
-		protected override bool ProcessDataGridViewKey(KeyEventArgs e)
-		{
-			Action objAction;
-			if (ShortcutKeyManager.Keys.TryGetValue(e.KeyData, out objAction)) { objAction.Execute(this); return true; }
-			return base.ProcessDataGridViewKey(e);
-		}
+		protected override bool ProcessDialogKey(Keys keyData) { return fncShortcut(keyData) || base.ProcessDialogKey(keyData); }
+		protected override bool ProcessDataGridViewKey(KeyEventArgs e) { return fncShortcut(e.KeyData) || base.ProcessDataGridViewKey(e); }
 	}
 
 	class NumberCell : DataGridViewCell
