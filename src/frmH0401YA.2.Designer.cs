@@ -318,8 +318,7 @@ namespace H0401YA
 					modH0401YA.gudtIniValue[intMRow + 1].decUKINN = modH0401YA.gobjSYOHN.mudtSYOHN[0].mdecUKIN;
 					break;
 				default:
-					strMsg = modMessage.gstrMsg税区分不正;
-					break;
+					return modMessage.gstrMsg税区分不正;
 			}
 			modH0401YA.gudtIniValue[intMRow + 1].decDKIN = modH0401YA.gobjSYOHN.mudtSYOHN[0].mdecDKIN;
 			modH0401YA.gudtIniValue[intMRow + 1].decUKIN = modH0401YA.gobjSYOHN.mudtSYOHN[0].mdecUKIN;

@@ -191,6 +191,8 @@ public class H0401YATests : IDisposable
 		Assert.Contains("チェックデジット", mlstMsg.Last());
 		subCell(0, "JAN", 4900000000085);
 		Assert.Equal("商品の税区分が正しくありません。", mlstMsg.Last());
+		subCell(0, "JAN", 4900000000085);
+		Assert.Equal(2, mlstMsg.Count(s => s.StartsWith("商品の税区分")));
 		Assert.Equal(1, frm.mrsMeisai.RowCount);
 		Call("subFkey", 3);
 		Assert.Equal(0, frm.mrsMeisai.RowCount);
