@@ -2,7 +2,6 @@ using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using System;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using cntFkeyPanel;
 using NnsTextBox;
@@ -278,8 +277,6 @@ namespace H0401YA
 		//******************************************************************
 		private string fncCell_JAN(int intMRow, long lngJan)
 		{
-			string strMsg = "";
-
 			modH0401YA.gobjSYOHN.mudtSYOHN = new clsSYOHN.mclsSYOHN.Data[1];
 			modH0401YA.gobjSYOHN.mudtSYOHN[0].mintKAISYA = modH0401YA.gintIni会社;
 			modH0401YA.gobjSYOHN.mudtSYOHN[0].mintTENPO = modMyTool.fncCheck_CInt(txtOutTenpo.Text);

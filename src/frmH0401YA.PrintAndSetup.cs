@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
@@ -24,7 +23,7 @@ namespace H0401YA
         {
             int intJa;
             int intResult = -1;
-            int intI, intX;
+            int intI;
             rptYA0401 frmV;
             string[] strDenpKind;
             string strErrMsg = "";
@@ -65,7 +64,6 @@ namespace H0401YA
             frmV = new rptYA0401();
             intResult = 0;
             intJa = 0;
-            intX = 0;
             intI = 0;
             if (string.IsNullOrEmpty(modH0401YA.gstr伝票種別設定値))
             {
@@ -472,7 +470,6 @@ namespace H0401YA
         //戻り値：なし
         //機能説明：初期画面情報をXMLファイルから読み込みグローバル変数に格納する
         //************************************************************************************
-        [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
         private void subXml_画面定義_Read()
         {
             StreamReader srFileStream = null;
