@@ -105,7 +105,7 @@ namespace H0401YA
 						this.Refresh();
 						if (Form_商品情報取得.mblnOutFlag)
 						{
-							((NumericUpDown)sender).Value = new decimal(Form_商品情報取得.mlngOutCD);
+							((NumericUpDown)sender).Value = Form_商品情報取得.mlngOutCD;
 							GrapeCity.Win.MultiRow.SelectionActions.MoveToNextCell.Execute(mrsMeisai);
 							e.Handled = true;
 						}
@@ -141,7 +141,7 @@ namespace H0401YA
 					this.Refresh();
 					if (Form_商品情報取得.mblnOutFlag)
 					{
-						((NumericUpDown)sender).Value = new decimal(Form_商品情報取得.mlngOutCD);
+						((NumericUpDown)sender).Value = Form_商品情報取得.mlngOutCD;
 						GrapeCity.Win.MultiRow.SelectionActions.MoveToNextCell.Execute(mrsMeisai);
 					}
 

@@ -68,7 +68,7 @@ namespace H0401YA
             if (string.IsNullOrEmpty(modH0401YA.gstr伝票種別設定値))
             {
                 intResult = 1;
-                strDenpKind = "".Split(' ');
+                strDenpKind = new string[] { "" };
             }
             else
             {
@@ -82,7 +82,7 @@ namespace H0401YA
             if (intResult > 1)
             {
                 //2件の場合分ける前に１件目がまずは印刷される
-                rptYA0401[] objRp = new rptYA0401[(intResult - 2) + 1];
+                rptYA0401[] objRp = new rptYA0401[intResult - 1];
                 for (intJa = 0; intJa <= intResult - 2; intJa++)
                 {
                     objRp[intJa] = new rptYA0401();
@@ -540,7 +540,7 @@ namespace H0401YA
             modH0401YA.gudt項目Data[intI].intTabStop = Conversions.ToInteger(strData[4]);
             modH0401YA.gudt項目Data[intI].intFocus = Conversions.ToInteger(strData[5]);
             modH0401YA.gudt項目Data[intI].strNewSet = strData[6].Trim();
-            modH0401YA.gudt項目Data[intI].strMemo1 = strData[7].Trim().TrimEnd();
+            modH0401YA.gudt項目Data[intI].strMemo1 = strData[7].Trim();
             modH0401YA.gudt項目Data[intI].strMemo2 = strData[8].TrimEnd();
         }
     }
