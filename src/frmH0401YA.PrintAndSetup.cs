@@ -335,14 +335,14 @@ namespace H0401YA
             this.txtDenp.Tag = modH0401YA.KeyCtrl.伝票番号;
 
             //ｺﾝﾄﾛｰﾙ配列の配置
-            this.mctrlKey[2] = this.chkPrint;
-            this.mctrlKey[3] = this.txtOutTenpo;
-            this.mctrlKey[4] = this.txtInTenpo;
-            this.mctrlKey[5] = this.txtTanto;
-            this.mctrlKey[6] = this.txtBiko;
-            this.mctrlKey[7] = this.txtSDate;
-            this.mctrlKey[8] = this.txtDDate;
-            this.mctrlKey[9] = this.txtDenp;
+            this.mctrlKey[(int)modH0401YA.KeyCtrl.伝票印刷] = this.chkPrint;
+            this.mctrlKey[(int)modH0401YA.KeyCtrl.出荷店舗] = this.txtOutTenpo;
+            this.mctrlKey[(int)modH0401YA.KeyCtrl.入荷店舗] = this.txtInTenpo;
+            this.mctrlKey[(int)modH0401YA.KeyCtrl.担当者] = this.txtTanto;
+            this.mctrlKey[(int)modH0401YA.KeyCtrl.備考] = this.txtBiko;
+            this.mctrlKey[(int)modH0401YA.KeyCtrl.処理日付] = this.txtSDate;
+            this.mctrlKey[(int)modH0401YA.KeyCtrl.伝票日付] = this.txtDDate;
+            this.mctrlKey[(int)modH0401YA.KeyCtrl.伝票番号] = this.txtDenp;
 
         }
         //************************************************************************************
@@ -509,21 +509,21 @@ namespace H0401YA
             //プリンタ
             modH0401YA.gudt項目Data[1].strName = mXml画面定義.XmlMyPrinter;
             strData = mXml画面定義.Xml伝票印刷.Split(',');
-            sub各項目定義変換処理(strData, 2);
+            sub各項目定義変換処理(strData, (int)modH0401YA.KeyCtrl.伝票印刷);
             strData = mXml画面定義.Xml出荷店舗.Split(',');
-            sub各項目定義変換処理(strData, 3);
+            sub各項目定義変換処理(strData, (int)modH0401YA.KeyCtrl.出荷店舗);
             strData = mXml画面定義.Xml入荷店舗.Split(',');
-            sub各項目定義変換処理(strData, 4);
+            sub各項目定義変換処理(strData, (int)modH0401YA.KeyCtrl.入荷店舗);
             strData = mXml画面定義.Xml担当者.Split(',');
-            sub各項目定義変換処理(strData, 5);
+            sub各項目定義変換処理(strData, (int)modH0401YA.KeyCtrl.担当者);
             strData = mXml画面定義.Xml備考.Split(',');
-            sub各項目定義変換処理(strData, 6);
+            sub各項目定義変換処理(strData, (int)modH0401YA.KeyCtrl.備考);
             strData = mXml画面定義.Xml処理日付.Split(',');
-            sub各項目定義変換処理(strData, 7);
+            sub各項目定義変換処理(strData, (int)modH0401YA.KeyCtrl.処理日付);
             strData = mXml画面定義.Xml伝票日付.Split(',');
-            sub各項目定義変換処理(strData, 8);
+            sub各項目定義変換処理(strData, (int)modH0401YA.KeyCtrl.伝票日付);
             strData = mXml画面定義.Xml伝票番号.Split(',');
-            sub各項目定義変換処理(strData, 9);
+            sub各項目定義変換処理(strData, (int)modH0401YA.KeyCtrl.伝票番号);
         }
         //*************************************************************************
         //機　能：各項目定義XML→項目型変換

@@ -32,14 +32,14 @@ namespace H0401YA
 			SuspendLayout();
 			ClientSize = new Size(1100, 740);
 			Font = new Font(Font.FontFamily, 10);
-			txtOutTenpo = subText(3, 10, 76, 60);
-			txtInTenpo = subText(4, 250, 76, 60);
-			txtTanto = subText(5, 490, 76, 60);
-			txtBiko = subText(6, 10, 106, 560);
-			txtSDate = subText(7, 10, 136, 90);
-			txtDDate = subText(8, 250, 136, 90);
-			txtDenp = subText(9, 490, 136, 90);
-			mctrlKey[2] = chkPrint;
+			txtOutTenpo = subText((int)modH0401YA.KeyCtrl.出荷店舗, 10, 76, 60);
+			txtInTenpo = subText((int)modH0401YA.KeyCtrl.入荷店舗, 250, 76, 60);
+			txtTanto = subText((int)modH0401YA.KeyCtrl.担当者, 490, 76, 60);
+			txtBiko = subText((int)modH0401YA.KeyCtrl.備考, 10, 106, 560);
+			txtSDate = subText((int)modH0401YA.KeyCtrl.処理日付, 10, 136, 90);
+			txtDDate = subText((int)modH0401YA.KeyCtrl.伝票日付, 250, 136, 90);
+			txtDenp = subText((int)modH0401YA.KeyCtrl.伝票番号, 490, 136, 90);
+			mctrlKey[(int)modH0401YA.KeyCtrl.伝票印刷] = chkPrint;
 			lblKOSU = subLabel("数量計", 500);
 			lblTKosu = subLabel("", 570);
 			lblUKEI = subLabel("上代計", 680);
@@ -71,7 +71,7 @@ namespace H0401YA
 			KeyDown += frmH0401YA_KeyDown;
 			CntFP.mcntFP_Click += subFkey;
 			txtOutTenpo.Validated += (s, e) => subCheck_Tenpo();
-			for (int intI = 2; intI <= 9; intI++)
+			for (int intI = (int)modH0401YA.KeyCtrl.伝票印刷; intI <= (int)modH0401YA.KeyCtrl.伝票番号; intI++)
 			{
 				int intKey = intI;
 				mctrlKey[intI].Enter += (s, e) => { CntFP.mcntFPstrMsg = modH0401YA.gudt項目Data[intKey].strMemo1; CntFP.cntsubFP_Disp(5); };
@@ -121,8 +121,8 @@ namespace H0401YA
 		private void sub画面項目セット処理()
 		{
 			lblPrinter.Text = modH0401YA.gudt項目Data[1].strName;
-			chkPrint.Text = modH0401YA.gudt項目Data[2].strName;
-			for (int intI = 2; intI <= 9; intI++)
+			chkPrint.Text = modH0401YA.gudt項目Data[(int)modH0401YA.KeyCtrl.伝票印刷].strName;
+			for (int intI = (int)modH0401YA.KeyCtrl.伝票印刷; intI <= (int)modH0401YA.KeyCtrl.伝票番号; intI++)
 			{
 				if (mlblKey[intI] != null)
 				{
@@ -263,10 +263,10 @@ namespace H0401YA
 			txtDenp.ReadOnly = false;
 			if (enmMode == modH0401YA.処理Mode.新規)
 			{
-				for (int intI = 2; intI <= 9; intI++)
+				for (int intI = (int)modH0401YA.KeyCtrl.伝票印刷; intI <= (int)modH0401YA.KeyCtrl.伝票番号; intI++)
 				{
 					string strNewSet = modH0401YA.gudt項目Data[intI].strNewSet;
-					if (intI == 2)
+					if (intI == (int)modH0401YA.KeyCtrl.伝票印刷)
 					{
 						chkPrint.Checked = strNewSet == "1";
 					}

@@ -139,7 +139,7 @@ public class H0401YATests : IDisposable
 		subOpen("");
 		Assert.Equal(new[] { "店間移動伝票入力", "H0401YA", "Ver 1.0.0.0", "店舗番号:", "1", "端末番号:", "1", "担当者:", "1" }, frm.CntHP.mcntHP_NAME);
 		Assert.Equal(new[] { 1, 13, 15, 17 }, Enumerable.Range(1, 24).Where(i => frm.CntFP.mcntFPintF_FUNC[i]));
-		Assert.Equal("出荷店舗", ((Label[])typeof(frmH0401YA).GetField("mlblKey", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm))[3].Text);
+		Assert.Equal("出荷店舗", ((Label[])typeof(frmH0401YA).GetField("mlblKey", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm))[(int)modH0401YA.KeyCtrl.出荷店舗].Text);
 		Assert.Equal("伝票印刷", frm.chkPrint.Text);
 		Assert.Equal("下代", frm.mrsMeisai.Columns["DKIN"].HeaderText);
 		Assert.Same(frm.txtOutTenpo, frm.ActiveControl);
@@ -149,7 +149,7 @@ public class H0401YATests : IDisposable
 		// Shift+F5 設定 は画面定義を読み直す
 		File.WriteAllText(Path.Combine(mstrDir, "H0401YA.xml"), File.ReadAllText(Path.Combine(mstrDir, "H0401YA.xml")).Replace("<Xml出荷店舗>出荷店舗", "<Xml出荷店舗>出荷元"));
 		Call("subFkey", 17);
-		Assert.Equal("出荷元", ((Label[])typeof(frmH0401YA).GetField("mlblKey", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm))[3].Text);
+		Assert.Equal("出荷元", ((Label[])typeof(frmH0401YA).GetField("mlblKey", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm))[(int)modH0401YA.KeyCtrl.出荷店舗].Text);
 	}
 
 	[Fact]
