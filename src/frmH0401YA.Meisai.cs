@@ -232,7 +232,7 @@ namespace H0401YA
 					//エラーコードカラーを戻す
 					if (mrsMeisai.Rows[intMRow].Cells[0].Style.BackColor == Color.Orange)
 					{
-						ChageRowColor(intMRow, Color.GreenYellow);
+						ChangeRowColor(intMRow, Color.GreenYellow);
 						modH0401YA.gudtMeisai[intMRow + 1].intERR = 0;
 					}
 

@@ -21,7 +21,7 @@ namespace H0401YA
         //************************************************************************************
         private bool fncPrint(string strSQL)
         {
-            int intJa;
+            int intJ;
             int intResult = -1;
             int intI;
             rptYA0401 frmV;
@@ -63,7 +63,7 @@ namespace H0401YA
             CntFP.cntsubFP_Disp(6);
             frmV = new rptYA0401();
             intResult = 0;
-            intJa = 0;
+            intJ = 0;
             intI = 0;
             if (string.IsNullOrEmpty(modH0401YA.gstr伝票種別設定値))
             {
@@ -83,23 +83,23 @@ namespace H0401YA
             {
                 //2件の場合分ける前に１件目がまずは印刷される
                 rptYA0401[] objRp = new rptYA0401[intResult - 1];
-                for (intJa = 0; intJa <= intResult - 2; intJa++)
+                for (intJ = 0; intJ <= intResult - 2; intJ++)
                 {
-                    objRp[intJa] = new rptYA0401();
-                    ((GrapeCity.ActiveReports.SectionReportModel.TextBox)objRp[intJa].Sections["PageHeader"].Controls["txtDENPKIND"]).Text = strDenpKind[intJa + 1].Trim();
-                    objRp[intJa].DataSource = modH0401YA.gdtbPrint;
-                    objRp[intJa].Document.Printer.Landscape = true;
-                    objRp[intJa].Run();
+                    objRp[intJ] = new rptYA0401();
+                    ((GrapeCity.ActiveReports.SectionReportModel.TextBox)objRp[intJ].Sections["PageHeader"].Controls["txtDENPKIND"]).Text = strDenpKind[intJ + 1].Trim();
+                    objRp[intJ].DataSource = modH0401YA.gdtbPrint;
+                    objRp[intJ].Document.Printer.Landscape = true;
+                    objRp[intJ].Run();
                 }
-                for (intJa = 0; intJa <= intResult - 2; intJa++)
+                for (intJ = 0; intJ <= intResult - 2; intJ++)
                 {
-                    for (intI = 0; intI <= objRp[intJa].Document.Pages.Count - 1; intI++)
+                    for (intI = 0; intI <= objRp[intJ].Document.Pages.Count - 1; intI++)
                     {
                         frmV.Document.Pages.InsertNew(frmV.Document.Pages.Count);
-                        frmV.Document.Pages[frmV.Document.Pages.Count - 1].Height = objRp[intJa].Document.Pages[intI].Height;
-                        frmV.Document.Pages[frmV.Document.Pages.Count - 1].Width = objRp[intJa].Document.Pages[intI].Width;
+                        frmV.Document.Pages[frmV.Document.Pages.Count - 1].Height = objRp[intJ].Document.Pages[intI].Height;
+                        frmV.Document.Pages[frmV.Document.Pages.Count - 1].Width = objRp[intJ].Document.Pages[intI].Width;
                         frmV.Document.Pages[frmV.Document.Pages.Count - 1].Orientation = GrapeCity.ActiveReports.Document.Section.PageOrientation.Landscape;
-                        frmV.Document.Pages[frmV.Document.Pages.Count - 1].Overlay(objRp[intJa].Document.Pages[intI]);
+                        frmV.Document.Pages[frmV.Document.Pages.Count - 1].Overlay(objRp[intJ].Document.Pages[intI]);
                     }
                 }
             }
@@ -119,9 +119,9 @@ namespace H0401YA
         //************************************************************************************
         private string fncMakePrintSQL(int intKUBN)
         {
-            int intMisePad;
+            int intTenpo;
             string strData = "";
-            intMisePad = modMyTool.fncCheck_CInt(txtOutTenpo.Text);
+            intTenpo = modMyTool.fncCheck_CInt(txtOutTenpo.Text);
             strData += " SELECT ";
             strData += "   NVL(A.TENPO    ,0 ) AS TENPO   ";
             strData += "  ,NVL(C.NM    ,' '  ) AS TENPO_NM ";
@@ -154,7 +154,7 @@ namespace H0401YA
             strData += " WHERE ";
             strData += "      A.KAISYA = " + Conversions.ToString(modH0401YA.gintIni会社);
             strData += "  AND A.KUBN   = " + intKUBN.ToString();
-            strData += "  AND A.TENPO  = " + intMisePad.ToString();
+            strData += "  AND A.TENPO  = " + intTenpo.ToString();
             strData += "  AND A.TNMTNO = " + modH0401YA.gintIni端末.ToString();
             strData += "  AND A.KAISYA = B.KAISYA(+)";
             if (modH0401YA.gintSyohnTenpoLock == 1)
@@ -354,7 +354,7 @@ namespace H0401YA
         //************************************************************************************
         private void subInit_FuncPanel(ref bool[] blnFkeyUse)
         {
-            int intPad;
+            int intF;
             CntFP.mcntFP_Init();
 
             //初期状態でクリック可能にしておくボタン
@@ -422,9 +422,9 @@ namespace H0401YA
             CntFP.mcntFPcolBColor[F設定] = Color.LightGray;
             CntFP.mcntFPcolFColor[F設定] = Color.Black;
 
-            for (intPad = 1; intPad <= 24; intPad++)
+            for (intF = 1; intF <= 24; intF++)
             {
-                blnFkeyUse[intPad] = CntFP.mcntFPintF_FUNC[intPad];
+                blnFkeyUse[intF] = CntFP.mcntFPintF_FUNC[intF];
             }
         }
 

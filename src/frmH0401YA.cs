@@ -373,7 +373,7 @@ namespace H0401YA
 				subDisp_MeisaiArray(intR);
 				if (udtMeisai[intR + 1].intERR != 0)
 				{
-					ChageRowColor(intR, Color.Orange);
+					ChangeRowColor(intR, Color.Orange);
 				}
 			}
 			subTotal_Mrs();
@@ -470,7 +470,7 @@ namespace H0401YA
 			lblTUkei.Text = decTotal[2].ToString("#,##0");
 		}
 		//機　能：行の背景色を変える
-		private void ChageRowColor(int intMRow, Color colBack)
+		private void ChangeRowColor(int intMRow, Color colBack)
 		{
 			foreach (DataGridViewCell objCell in mrsMeisai.Rows[intMRow].Cells)
 			{
